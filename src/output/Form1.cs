@@ -88,6 +88,39 @@ public partial class Form1 : Form
 
 	private System.ComponentModel.IContainer components;
 
+	public unsafe Form1()
+	{
+		pLatDeg = (int*)Module1.@new(sizeof(int));
+		*pLatDeg = 0;
+		pLongDeg = (int*)Module1.@new(sizeof(int));
+		*pLongDeg = 0;
+		pLatMin = (int*)Module1.@new(sizeof(int));
+		*pLatMin = 0;
+		pLongMin = (int*)Module1.@new(sizeof(int));
+		*pLongMin = 0;
+		pLatDecMin = (double*)Module1.@new(sizeof(double));
+		*pLatDecMin = 0;
+		pLongDecMin = (double*)Module1.@new(sizeof(double));
+		*pLongDecMin = 0;
+		pLatDecSec = (double*)Module1.@new(sizeof(double));
+		*pLatDecSec = 0;
+		pLongDecSec = (double*)Module1.@new(sizeof(double));
+		*pLongDecSec = 0;
+		pLatDecDeg = (double*)Module1.@new(sizeof(double));
+		*pLatDecDeg = 0;
+		pLongDecDeg = (double*)Module1.@new(sizeof(double));
+		*pLongDecDeg = 0;
+		pNorthOrSouth = (sbyte*)Module1.@new(sizeof(sbyte));
+		*pNorthOrSouth = (sbyte)'N';
+		pEastOrWest = (sbyte*)Module1.@new(sizeof(sbyte));
+		*pEastOrWest = (sbyte)'E';
+		ni = System.Globalization.NumberFormatInfo.CurrentInfo;
+		InitializeComponent();
+		bUpdating = true;
+		UpdateValues();
+		bUpdating = false;
+	}
+
 	protected override void Dispose(bool disposing)
 	{
 		if (disposing)
@@ -357,5 +390,152 @@ public partial class Form1 : Form
 		longMinTextBox.Text = (*pLongMin).ToString();
 		longDecSecTextBox.Text = (*pLongDecSec).ToString();
 		longDirTextBox.Text = ((char)(*pEastOrWest)).ToString();
+	}
+
+	private unsafe void latDecDegTextBox_TextChanged(object sender, EventArgs e)
+	{
+		if (Parse(latDecDegTextBox, pLatDecDeg))
+		{
+			Convert(latDecDegTextBox, Module1.FromDecDeg);
+		}
+	}
+
+	private unsafe void latDegTextBox_TextChanged(object sender, EventArgs e)
+	{
+		if (Parse(latDegTextBox, pLatDeg))
+		{
+			Convert(latDegTextBox, Module1.FromDms);
+		}
+	}
+
+	private unsafe void latMinTextBox_TextChanged(object sender, EventArgs e)
+	{
+		if (Parse(latMinTextBox, pLatMin))
+		{
+			Convert(latMinTextBox, Module1.FromDms);
+		}
+	}
+
+	private unsafe void latDecSecTextBox_TextChanged(object sender, EventArgs e)
+	{
+		if (Parse(latDecSecTextBox, pLatDecSec))
+		{
+			Convert(latDecSecTextBox, Module1.FromDms);
+		}
+	}
+
+	private unsafe void latDecMinTextBox_TextChanged(object sender, EventArgs e)
+	{
+		if (Parse(latDecMinTextBox, pLatDecMin))
+		{
+			Convert(latDecMinTextBox, Module1.FromDecMin);
+		}
+	}
+
+	private unsafe void latDirTextBox_TextChanged(object sender, EventArgs e)
+	{
+		if (Parse(latDirTextBox, pNorthOrSouth, 'N', 'S'))
+		{
+			Convert(latDirTextBox, Module1.FromDir);
+		}
+	}
+
+	private unsafe void longDecDegTextBox_TextChanged(object sender, EventArgs e)
+	{
+		if (Parse(longDecDegTextBox, pLongDecDeg))
+		{
+			Convert(longDecDegTextBox, Module1.FromDecDeg);
+		}
+	}
+
+	private unsafe void longDegTextBox_TextChanged(object sender, EventArgs e)
+	{
+		if (Parse(longDegTextBox, pLongDeg))
+		{
+			Convert(longDegTextBox, Module1.FromDms);
+		}
+	}
+
+	private unsafe void longMinTextBox_TextChanged(object sender, EventArgs e)
+	{
+		if (Parse(longMinTextBox, pLongMin))
+		{
+			Convert(longMinTextBox, Module1.FromDms);
+		}
+	}
+
+	private unsafe void longDecSecTextBox_TextChanged(object sender, EventArgs e)
+	{
+		if (Parse(longDecSecTextBox, pLongDecSec))
+		{
+			Convert(longDecSecTextBox, Module1.FromDms);
+		}
+	}
+
+	private unsafe void longDecMinTextBox_TextChanged(object sender, EventArgs e)
+	{
+		if (Parse(longDecMinTextBox, pLongDecMin))
+		{
+			Convert(longDecMinTextBox, Module1.FromDecMin);
+		}
+	}
+
+	private unsafe void longDirTextBox_TextChanged(object sender, EventArgs e)
+	{
+		if (Parse(longDirTextBox, pEastOrWest, 'E', 'W'))
+		{
+			Convert(longDirTextBox, Module1.FromDir);
+		}
+	}
+
+	private unsafe bool Parse(TextBox box, double* value)
+	{
+		if (bUpdating || !double.TryParse(box.Text, System.Globalization.NumberStyles.Float, ni, out double parsed))
+		{
+			return false;
+		}
+		*value = parsed;
+		return true;
+	}
+
+	private unsafe bool Parse(TextBox box, int* value)
+	{
+		if (bUpdating || !int.TryParse(box.Text, System.Globalization.NumberStyles.Integer, ni, out int parsed))
+		{
+			return false;
+		}
+		*value = parsed;
+		return true;
+	}
+
+	private unsafe bool Parse(TextBox box, sbyte* direction, char positive, char negative)
+	{
+		char letter = box.Text.Length > 0 ? char.ToUpperInvariant(box.Text[0]) : ' ';
+		if (bUpdating || (letter != positive && letter != negative))
+		{
+			return false;
+		}
+		*direction = (sbyte)letter;
+		return true;
+	}
+
+	// Applies the rule to the box's group and shows every value, leaving the box as it was typed.
+	private unsafe void Convert(TextBox box, Module1.Rule rule)
+	{
+		if (box.Parent == latitudeGroupBox)
+		{
+			rule(pLatDecDeg, pLatDeg, pLatMin, pLatDecMin, pLatDecSec, pNorthOrSouth, 'N', 'S');
+		}
+		else
+		{
+			rule(pLongDecDeg, pLongDeg, pLongMin, pLongDecMin, pLongDecSec, pEastOrWest, 'E', 'W');
+		}
+		string text = box.Text;
+		int caret = box.SelectionStart;
+		bUpdating = true;
+		UpdateValues();
+		box.Text = text;
+		box.SelectionStart = caret;
+		bUpdating = false;
 	}
 }
