@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using GPSDataConverter;
 using Xunit;
 
 namespace GPSDataConverter.Tests;
