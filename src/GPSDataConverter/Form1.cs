@@ -149,25 +149,25 @@ public partial class Form1 : Form
 
 	private unsafe void DeleteNativeValues()
 	{
-		Module1.delete((void*)pEastOrWest);
-		Module1.delete((void*)pNorthOrSouth);
-		Module1.delete((void*)pLongDecDeg);
-		Module1.delete((void*)pLatDecDeg);
-		Module1.delete((void*)pLongDecSec);
-		Module1.delete((void*)pLatDecSec);
-		Module1.delete((void*)pLongDecMin);
-		Module1.delete((void*)pLatDecMin);
-		Module1.delete((void*)pLongMin);
-		Module1.delete((void*)pLatMin);
-		Module1.delete((void*)pLongDeg);
-		Module1.delete((void*)pLatDeg);
+		Module1.delete(pEastOrWest);
+		Module1.delete(pNorthOrSouth);
+		Module1.delete(pLongDecDeg);
+		Module1.delete(pLatDecDeg);
+		Module1.delete(pLongDecSec);
+		Module1.delete(pLatDecSec);
+		Module1.delete(pLongDecMin);
+		Module1.delete(pLatDecMin);
+		Module1.delete(pLongMin);
+		Module1.delete(pLatMin);
+		Module1.delete(pLongDeg);
+		Module1.delete(pLatDeg);
 	}
 
 	private void DisposeManagedResources()
 	{
 		if (components != null)
 		{
-			((IDisposable)components)?.Dispose();
+			components.Dispose();
 		}
 		DeleteNativeValues();
 	}
